@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Backward : VFCinemaUIBase {
+
+	public override void HitTest (RaycastHit hit)
+	{
+		MediaController.instance.OnBackward ();
+	}
+}

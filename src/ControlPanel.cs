@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class ControlPanel : MonoBehaviour {
+
+	void Update () {
+				Camera cmra = Camera.main;
+				Ray ray = new Ray (cmra.transform.position, cmra.transform.forward);
+		
+				RaycastHit hit;
+				if (Physics.Raycast (ray, out hit)) {
+			VFCinemaUIBase Go = hit.collider.gameObject.GetComponent<VFCinemaUIBase> ();
+						if (Go != null) {
+								if (Input.GetKeyDown (KeyCode.Joystick1Button0) || Input.GetMouseButtonDown (0)) {
+										Go.HitTest (hit);
+								} else {
+										Go.OnCrossHairOver (hit);
+								}
+						}
+				}
+	}
+}
