@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using XPlane;
 
 /// <summary>
 /// Static drawing entry points for VFExternalTexture; every method body here is empty, so calls

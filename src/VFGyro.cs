@@ -20,6 +20,7 @@ public class PluginManager {
 	protected static extern void SetRenderThreadCallback( thread_thread_callback callback);
 	
 	protected static List<thread_thread_callback> callback_lst = new List<thread_thread_callback>();
+	protected static thread_thread_callback render_callback = RenderCallback;
 	
 	[DllImport("Plugin_20")]
 	public static extern int get_tid();
@@ -54,7 +55,7 @@ public class PluginManager {
 			Debug.Log("script thread tid = " + script_tid);
 			// The native side is told to call RenderCallback on the render thread. This happens
 			// once, on first use.
-			SetRenderThreadCallback(RenderCallback);
+			SetRenderThreadCallback(render_callback);
 			
 			GameObject go = new GameObject("PluginManager");
 			// A bare host object is created just to run the coroutine that fires plugin events

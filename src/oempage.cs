@@ -1,6 +1,4 @@
 using UnityEngine;
-using GoEase;
-using XPlane.Geom;
 
 public class oempage:MonoBehaviour
 {

@@ -1,0 +1,121 @@
+// The example that plays Unity's part: loads the levels the scripts ask for, runs their frames in
+// real time and reads typed commands from standard input.
+using System;
+using System.Globalization;
+using System.Runtime.InteropServices;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+	[DllImport("Plugin_20")]
+	static extern void set_q(float x, float y, float z, float w);
+
+	public static int Main(string[] args)
+	{
+		if (args.Length == 0)
+		{
+			Console.WriteLine("usage: host 0|1|2|3|oem|demos|movies|playtest|account USER PASSWORD");
+			return 2;
+		}
+		Levels.Args = args[1..];
+		Engine.LevelLoader = Levels.Load;
+		Levels.Build(args[0]);
+		string line;
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] w = line.Trim().Split(' ', 2);
+			if (w[0] == "") continue;
+			Console.WriteLine("> " + line.Trim());
+			string arg = w.Length > 1 ? w[1] : null;
+			switch (w[0])
+			{
+				case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+				case "look": LookAt(arg); break;
+				case "tap": Tap(arg); break;
+				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); Engine.Run(0); break;
+				case "background": Engine.Focus(false); Engine.Run(0); break;
+				case "foreground": Engine.Focus(true); Engine.Run(0); break;
+				case "show": Show(); break;
+				case "quit": return 0;
+				default: Console.WriteLine("unknown command: " + w[0]); break;
+			}
+		}
+		if (Engine.QuitRequested) Console.WriteLine("application quit");
+		return 0;
+	}
+
+	static string Text(GameObject go)
+	{
+		TextMesh tm = go.GetComponent<TextMesh>();
+		Text t = go.GetComponent<Text>();
+		return tm != null ? tm.text : t != null ? t.text : null;
+	}
+
+	// An active object by its name, else by the text it shows.
+	static GameObject Find(string target)
+	{
+		foreach (GameObject go in Engine.Objects) if (go.activeInHierarchy && go.name == target) return go;
+		foreach (GameObject go in Engine.Objects) if (go.activeInHierarchy && Text(go) == target) return go;
+		Console.WriteLine("no active object " + target);
+		return null;
+	}
+
+	static bool OnGaze(GameObject target)
+	{
+		for (GameObject g = VFCrossHair.rayHitObject; g != null; g = g.transform.parent ? g.transform.parent.gameObject : null)
+			if (g == target) return true;
+		for (Transform t = target.transform; t != null; t = t.parent)
+			if (t.gameObject == VFCrossHair.rayHitObject) return true;
+		return false;
+	}
+
+	// Turns the head through the head sensor until the gaze is on the target.
+	static void LookAt(string name)
+	{
+		GameObject target = Find(name);
+		if (target == null) return;
+		for (int i = 0; i < 10; i++)
+		{
+			Camera cam = Camera.main;
+			Quaternion want = Quaternion.LookRotation(target.transform.position - cam.transform.position);
+			Vector3 e = want.eulerAngles;
+			float pivot = VFGyro.Exists() ? VFGyro.Find()._y : 0;
+			Quaternion o = Quaternion.Inverse(Quaternion.Euler(90, 0, 0)) * Quaternion.Euler(e.x, e.y + pivot, e.z);
+			set_q(-o.y, o.x, o.z, o.w);
+			Engine.Run(0);
+			Engine.Run(0);
+			if (OnGaze(target)) { Console.WriteLine("gaze on " + VFCrossHair.rayHitObject.name); return; }
+		}
+		Console.WriteLine("gaze not on " + name + (VFCrossHair.rayHitObject ? " but on " + VFCrossHair.rayHitObject.name : ""));
+	}
+
+	static void Tap(string name)
+	{
+		Vector3 p = new Vector3(Screen.width / 2f, Screen.height / 2f);
+		if (name != null)
+		{
+			GameObject target = Find(name);
+			if (target == null) return;
+			p = Camera.main.WorldToScreenPoint(target.transform.position);
+		}
+		Input.PressMouse(p);
+		Engine.Run(0);
+	}
+
+	static void Show()
+	{
+		Console.WriteLine("level: " + Application.loadedLevel);
+		Console.WriteLine("gaze: " + (VFCrossHair.rayHitObject ? VFCrossHair.rayHitObject.name : "none"));
+		foreach (GameObject go in Engine.Objects)
+		{
+			if (!go.activeInHierarchy) continue;
+			string s = "  " + go.name + " " + go.transform.position;
+			if (Text(go) != null) s += " \"" + Text(go) + "\"";
+			Renderer r = go.GetComponent<Renderer>();
+			if (r != null && r.sharedMaterial != null && r.sharedMaterial.mainTexture != null) s += " [" + r.sharedMaterial.mainTexture.name + "]";
+			Console.WriteLine(s);
+		}
+		foreach (string label in GUILayout.labels) Console.WriteLine("  GUI: " + label);
+	}
+}
