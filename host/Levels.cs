@@ -26,6 +26,8 @@ public static class Levels
 			case "account": Obj("Account").AddComponent<AccountRun>(); break;
 			default: Engine.EndLevel(); throw new System.ArgumentException("unknown start " + start);
 		}
+		int n;
+		if (int.TryParse(start, out n)) Application.loadedLevel = n;
 		Engine.EndLevel();
 		System.Console.WriteLine("level " + start + " loaded");
 	}

@@ -19,6 +19,7 @@ public static class Program
 			return 2;
 		}
 		Levels.Args = args[1..];
+		Head(Quaternion.identity);
 		Engine.LevelLoader = Levels.Load;
 		Levels.Build(args[0]);
 		string line;
@@ -70,6 +71,16 @@ public static class Program
 		return false;
 	}
 
+	// Sets the head sensor so that VFGyro turns the head to this rotation: the inverse of its
+	// mapping from the sensor's axes, its landscape turn and its recentred yaw.
+	static void Head(Quaternion want)
+	{
+		Vector3 e = want.eulerAngles;
+		float pivot = VFGyro.Exists() ? VFGyro.Find()._y : 0;
+		Quaternion o = Quaternion.Inverse(Quaternion.Euler(90, 0, 0)) * Quaternion.Euler(e.x, e.y + pivot, e.z);
+		set_q(-o.y, o.x, o.z, o.w);
+	}
+
 	// Turns the head through the head sensor until the gaze is on the target.
 	static void LookAt(string name)
 	{
@@ -78,11 +89,7 @@ public static class Program
 		for (int i = 0; i < 10; i++)
 		{
 			Camera cam = Camera.main;
-			Quaternion want = Quaternion.LookRotation(target.transform.position - cam.transform.position);
-			Vector3 e = want.eulerAngles;
-			float pivot = VFGyro.Exists() ? VFGyro.Find()._y : 0;
-			Quaternion o = Quaternion.Inverse(Quaternion.Euler(90, 0, 0)) * Quaternion.Euler(e.x, e.y + pivot, e.z);
-			set_q(-o.y, o.x, o.z, o.w);
+			Head(Quaternion.LookRotation(target.transform.position - cam.transform.position));
 			Engine.Run(0);
 			Engine.Run(0);
 			if (OnGaze(target)) { Console.WriteLine("gaze on " + VFCrossHair.rayHitObject.name); return; }

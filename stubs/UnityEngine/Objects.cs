@@ -226,7 +226,6 @@ namespace UnityEngine
 			waiting = routine.Current;
 			frame = Time.frameCount;
 			if (waiting is WaitForSeconds) until = Time.time + ((WaitForSeconds)waiting).seconds;
-			if (waiting == null) waiting = this;
 		}
 	}
 

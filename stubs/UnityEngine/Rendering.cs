@@ -82,16 +82,16 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite;
-		public Color color = Color.white;
+		public Sprite sprite { get; set; }
+		public Color color { get; set; } = Color.white;
 	}
 
 	public class Sprite : Object { }
 
 	public class TextMesh : Component
 	{
-		public string text = "";
-		public Color color = Color.white;
+		public string text { get; set; } = "";
+		public Color color { get; set; } = Color.white;
 	}
 
 	public class Shader : Object
@@ -112,9 +112,9 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Shader shader;
-		public Color color = Color.white;
-		public Texture mainTexture;
+		public Shader shader { get; set; }
+		public Color color { get; set; } = Color.white;
+		public Texture mainTexture { get; set; }
 		Dictionary<string, object> values = new Dictionary<string, object>();
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
 		public Material(Material source)
@@ -243,7 +243,7 @@ namespace UnityEngine.UI
 {
 	public class Text : Behaviour
 	{
-		public string text = "";
-		public Color color = Color.white;
+		public string text { get; set; } = "";
+		public Color color { get; set; } = Color.white;
 	}
 }
