@@ -155,9 +155,12 @@ public static class Levels
 		return go.transform;
 	}
 
+	// The height of the eyes in the cinema, above the helper quads that the video's copies are drawn on at the origin.
+	const float Eye = 1.5f;
+
 	static void Cinema(bool test)
 	{
-		VFCamera rig = Rig();
+		VFCamera rig = Rig(Eye);
 		rig.gameObject.AddComponent<VFVRFirstPersonCamera>();
 		GameObject cinema = Obj("Cinema");
 		CinemaManager cm = Obj("CinemaManager").AddComponent<CinemaManager>();
@@ -170,13 +173,13 @@ public static class Levels
 		cm.sl = Obj("SpotLight", 0, 3, 4, cinema.transform).AddComponent<Light>();
 		cm.ll = Obj("RoomLight", 0, 3, 0, cinema.transform).AddComponent<Light>();
 
-		GameObject screen = Obj("Player", 0, 0, 8, null, test);
+		GameObject screen = Obj("Player", 0, Eye, 8, null, test);
 		JFMoviePlayer player = screen.AddComponent<JFMoviePlayer>();
 		MediaController mc = screen.AddComponent<MediaController>();
 		mc.player = player;
 		mc.vfcamera = rig;
 		mc.cm = cm;
-		mc.shadow = Obj("Cover", 0, 0, 7.9f, cinema.transform);
+		mc.shadow = Obj("Cover", 0, Eye, 7.9f, cinema.transform);
 		Look(mc.shadow, "cover");
 
 		GameObject pj = Obj("Projector", 0, 1, 1, cinema.transform);
@@ -185,7 +188,7 @@ public static class Levels
 		cm.slpj.pj = pj.AddComponent<Projector>();
 		cm.slpj.pj.material = new Material(Shader.Find("Projector/Light"));
 
-		cm.crosshair = Obj("CrossHair", 0, 0, 1).AddComponent<VFCrossHair>();
+		cm.crosshair = Obj("CrossHair", 0, Eye, 1).AddComponent<VFCrossHair>();
 		Look(cm.crosshair.gameObject, "crosshair");
 		cm.crosshair.unmarkedTexture = Blank("crosshair");
 		cm.crosshair.markedTexture = Blank("crosshair marked");
@@ -193,7 +196,7 @@ public static class Levels
 
 		mc.cp = ControlPanel(player, test);
 
-		Transform menuT = Obj("Menu", 0, 0, 2).transform;
+		Transform menuT = Obj("Menu", 0, Eye, 2).transform;
 		Menu menu = menuT.gameObject.AddComponent<Menu>();
 		menu.Online = Button("Online", -0.4f, 0.1f, 0, menuT, 0.3f, 0.3f, null, true);
 		menu.Local = Button("Local", 0.4f, 0.1f, 0, menuT, 0.3f, 0.3f, null, true);
@@ -201,7 +204,7 @@ public static class Levels
 		menu.textOnline = Label("OnlineText", "在线视频", -0.4f, -0.1f, 0, menuT);
 		menu.textLocal = Label("LocalText", "本地视频", 0.4f, -0.1f, 0, menuT);
 
-		Transform localT = Obj("LocalList", 0, 0, 1.2f, null, false).transform;
+		Transform localT = Obj("LocalList", 0, Eye, 1.2f, null, false).transform;
 		Local local = localT.gameObject.AddComponent<Local>();
 		GameObject item = Obj("LocalItem");
 		item.tag = "LocalItem";
@@ -217,7 +220,7 @@ public static class Levels
 		local.back_go = Obj("Back", 0, 0, 0.05f, localT);
 		Look(local.back_go, "panel");
 
-		Transform infoT = Obj("PlayInfo", 0, 0, 1.5f, null, false).transform;
+		Transform infoT = Obj("PlayInfo", 0, Eye, 1.5f, null, false).transform;
 		PlayInfo info = infoT.gameObject.AddComponent<PlayInfo>();
 		info._2d = Button("2D", -0.3f, 0.1f, 0, infoT, 0.2f, 0.1f, "2D");
 		info.lr3d = Button("LR3D", 0, 0.1f, 0, infoT, 0.2f, 0.1f, "左右3D");
@@ -248,7 +251,7 @@ public static class Levels
 
 	static ControlPanel ControlPanel(JFMoviePlayer player, bool active)
 	{
-		Transform cpT = Obj("ControlPanel", 0, -0.25f, 1.5f, null, active).transform;
+		Transform cpT = Obj("ControlPanel", 0, Eye - 0.25f, 1.5f, null, active).transform;
 		ControlPanel cp = cpT.gameObject.AddComponent<ControlPanel>();
 		Play play = Button("Play", 0, 0, 0, cpT, 0.1f, 0.1f).AddComponent<Play>();
 		play.pauseTX = Blank("pause");
