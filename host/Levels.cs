@@ -144,7 +144,7 @@ public static class Levels
 		cam.AddComponent<Camera>();
 		VFVRThirdPersonCamera third = cam.AddComponent<VFVRThirdPersonCamera>();
 		third.target = Obj("Player", 0, 0, 4).transform;
-		third.lookatgo = Obj("LookAt", 0, 1, 4, third.target);
+		third.lookatgo = Obj("LookAt", 0, 1, 0, third.target);
 	}
 
 	static Transform Cube(string name, float x, float y, float z)

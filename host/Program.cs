@@ -118,9 +118,15 @@ public static class Program
 		{
 			if (!go.activeInHierarchy) continue;
 			string s = "  " + go.name + " " + go.transform.position;
+			if (go.transform.lossyScale != Vector3.one) s += " scale " + go.transform.lossyScale;
+			if (go.layer != 0) s += " layer " + go.layer;
 			if (Text(go) != null) s += " \"" + Text(go) + "\"";
 			Renderer r = go.GetComponent<Renderer>();
 			if (r != null && r.sharedMaterial != null && r.sharedMaterial.mainTexture != null) s += " [" + r.sharedMaterial.mainTexture.name + "]";
+			Camera c = go.GetComponent<Camera>();
+			if (c != null && c.enabled) s += " camera fov " + c.fieldOfView + " mask " + c.cullingMask + (c.targetTexture != null ? " into " + c.targetTexture.width + "x" + c.targetTexture.height : "");
+			VFEye eye = go.GetComponent<VFEye>();
+			if (eye != null && eye.mat != null) s += " lens " + eye.glass_type + " " + eye.mat.shader.name;
 			Console.WriteLine(s);
 		}
 		foreach (string label in GUILayout.labels) Console.WriteLine("  GUI: " + label);

@@ -451,7 +451,7 @@ public class JFMoviePlayer:MonoBehaviour
 			if (IsPlaying ())
 				Pause ();
 		} else {
-			if (IsPlaying ())
+			if (!IsPlaying ())
 				Resume ();
 		}
 	}
