@@ -122,7 +122,8 @@ public static class Program
 			if (go.layer != 0) s += " layer " + go.layer;
 			if (Text(go) != null) s += " \"" + Text(go) + "\"";
 			Renderer r = go.GetComponent<Renderer>();
-			if (r != null && r.sharedMaterial != null && r.sharedMaterial.mainTexture != null) s += " [" + r.sharedMaterial.mainTexture.name + "]";
+			if (r is SpriteRenderer && ((SpriteRenderer)r).sprite != null) s += " [" + ((SpriteRenderer)r).sprite.name + "]";
+			else if (r != null && r.sharedMaterial != null && r.sharedMaterial.mainTexture != null) s += " [" + r.sharedMaterial.mainTexture.name + "]";
 			Camera c = go.GetComponent<Camera>();
 			if (c != null && c.enabled) s += " camera fov " + c.fieldOfView + " mask " + c.cullingMask + (c.targetTexture != null ? " into " + c.targetTexture.width + "x" + c.targetTexture.height : "");
 			VFEye eye = go.GetComponent<VFEye>();

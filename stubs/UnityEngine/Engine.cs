@@ -13,7 +13,7 @@ namespace UnityEngine
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Object> destroyLater = new List<Object>();
 		static int suspended;
-		static int pendingLevel = -1;
+		static int pendingLevel = -1, loadAsked;
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static Stopwatch clock;
 
@@ -246,7 +246,7 @@ namespace UnityEngine
 			foreach (Object o in destroyLater.ToArray()) DestroyImmediate(o);
 			destroyLater.Clear();
 			Input.Clear();
-			if (pendingLevel >= 0)
+			if (pendingLevel >= 0 && Time.frameCount > loadAsked)
 			{
 				int level = pendingLevel;
 				pendingLevel = -1;
@@ -283,7 +283,8 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void LoadLevel(int level) { pendingLevel = level; }
+		// The level loads in the background: the present one runs one more frame first.
+		internal static void LoadLevel(int level) { pendingLevel = level; loadAsked = Time.frameCount; }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
