@@ -2,6 +2,7 @@
 // real time and reads typed commands from standard input.
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using UnityEngine.UI;
@@ -124,6 +125,8 @@ public static class Program
 			Renderer r = go.GetComponent<Renderer>();
 			if (r is SpriteRenderer && ((SpriteRenderer)r).sprite != null) s += " [" + ((SpriteRenderer)r).sprite.name + "]";
 			else if (r != null && r.sharedMaterial != null && r.sharedMaterial.mainTexture != null) s += " [" + r.sharedMaterial.mainTexture.name + "]";
+			MeshFilter mf = go.GetComponent<MeshFilter>();
+			if (mf != null) s += " uv " + mf.mesh.uv.Min(v => v.x) + "-" + mf.mesh.uv.Max(v => v.x) + " " + mf.mesh.uv.Min(v => v.y) + "-" + mf.mesh.uv.Max(v => v.y);
 			Camera c = go.GetComponent<Camera>();
 			if (c != null && c.enabled) s += " camera fov " + c.fieldOfView + " mask " + c.cullingMask + (c.targetTexture != null ? " into " + c.targetTexture.width + "x" + c.targetTexture.height : "");
 			VFEye eye = go.GetComponent<VFEye>();
