@@ -124,7 +124,7 @@ public static class Program
 			if (Text(go) != null) s += " \"" + Text(go) + "\"";
 			Renderer r = go.GetComponent<Renderer>();
 			if (r is SpriteRenderer && ((SpriteRenderer)r).sprite != null) s += " [" + ((SpriteRenderer)r).sprite.name + "]";
-			else if (r != null && r.sharedMaterial != null && r.sharedMaterial.mainTexture != null) s += " [" + r.sharedMaterial.mainTexture.name + "]";
+			else if (r != null && r.sharedMaterial != null && r.sharedMaterial.mainTexture != null && !string.IsNullOrEmpty(r.sharedMaterial.mainTexture.name)) s += " [" + r.sharedMaterial.mainTexture.name + "]";
 			MeshFilter mf = go.GetComponent<MeshFilter>();
 			if (mf != null) s += " uv " + mf.mesh.uv.Min(v => v.x) + "-" + mf.mesh.uv.Max(v => v.x) + " " + mf.mesh.uv.Min(v => v.y) + "-" + mf.mesh.uv.Max(v => v.y);
 			Camera c = go.GetComponent<Camera>();
