@@ -7,6 +7,7 @@ public abstract class AbstractGoTween
 {
 	internal bool destroyed;
 	protected int iterations = 1;
+	protected int passes;
 	protected Action<AbstractGoTween> onCompleteHandler;
 
 	// Stops the tween; its complete handler is not called.
@@ -25,6 +26,18 @@ public abstract class AbstractGoTween
 
 	// Puts the tween back before its start, to be played again.
 	internal abstract void reset();
+
+	// One pass of a chain or flow has ended: it plays again while iterations remain, else completes.
+	protected bool endPass()
+	{
+		passes++;
+		if( iterations < 0 || passes < iterations )
+		{
+			reset();
+			return false;
+		}
+		return complete();
+	}
 
 	protected bool complete()
 	{
@@ -120,7 +133,7 @@ public class GoTweenCollectionConfig
 public class GoTweenChain : AbstractGoTween
 {
 	List<AbstractGoTween> items = new List<AbstractGoTween>();
-	int index, pass;
+	int index;
 
 	public GoTweenChain( GoTweenCollectionConfig config )
 	{
@@ -149,13 +162,7 @@ public class GoTweenChain : AbstractGoTween
 			index++;
 		if( index < items.Count )
 			return false;
-		pass++;
-		if( iterations < 0 || pass < iterations )
-		{
-			reset();
-			return false;
-		}
-		return complete();
+		return endPass();
 	}
 }
 
@@ -166,7 +173,6 @@ public class GoTweenFlow : AbstractGoTween
 	List<float> times = new List<float>();
 	List<bool> ended = new List<bool>();
 	float elapsed;
-	int pass;
 
 	public GoTweenFlow( GoTweenCollectionConfig config )
 	{
@@ -217,12 +223,6 @@ public class GoTweenFlow : AbstractGoTween
 		}
 		if( !all )
 			return false;
-		pass++;
-		if( iterations < 0 || pass < iterations )
-		{
-			reset();
-			return false;
-		}
-		return complete();
+		return endPass();
 	}
 }
