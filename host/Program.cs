@@ -125,6 +125,8 @@ public static class Program
 			Renderer r = go.GetComponent<Renderer>();
 			if (r is SpriteRenderer && ((SpriteRenderer)r).sprite != null) s += " [" + ((SpriteRenderer)r).sprite.name + "]";
 			else if (r != null && r.sharedMaterial != null && r.sharedMaterial.mainTexture != null && !string.IsNullOrEmpty(r.sharedMaterial.mainTexture.name)) s += " [" + r.sharedMaterial.mainTexture.name + "]";
+			Behaviour light = go.GetComponent<Light>() ?? (Behaviour)go.GetComponent<Projector>();
+			if (light != null) s += light.enabled ? " light on" : " light off";
 			MeshFilter mf = go.GetComponent<MeshFilter>();
 			if (mf != null) s += " uv " + mf.mesh.uv.Min(v => v.x) + "-" + mf.mesh.uv.Max(v => v.x) + " " + mf.mesh.uv.Min(v => v.y) + "-" + mf.mesh.uv.Max(v => v.y);
 			Camera c = go.GetComponent<Camera>();

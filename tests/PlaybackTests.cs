@@ -24,6 +24,9 @@ public class PlaybackTests
 		Assert.Contains("Resize():1280:720", o);
 		Assert.Contains("Hello <color=#ff0000>red</color>", o);
 		Assert.Contains("  Cover (", shows[0]);
+		Assert.Contains("light off", Shown.Of(shows[1], "RoomLight"));
+		Assert.Contains("light on", Shown.Of(shows[1], "SpotLight"));
+		Assert.Contains("light on", Shown.Of(shows[1], "Projector"));
 		Assert.DoesNotContain("  Cover (", shows[1]);
 		Assert.Contains("  Player (0.0, 1.5, 8.0) scale (6.0, 3.4, 1.0)", shows[1]);
 		Assert.Contains("  2DScreen (0.0, 1.5, 8.0) scale (6.0, 3.4, 1.0) layer 25 uv 0-1 0-1", shows[1]);
