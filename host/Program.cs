@@ -120,9 +120,12 @@ public static class Program
 			if (!go.activeInHierarchy) continue;
 			string s = "  " + go.name + " " + go.transform.position;
 			if (go.transform.lossyScale != Vector3.one) s += " scale " + go.transform.lossyScale;
+			if (go.transform.eulerAngles != Vector3.zero) s += " turned " + go.transform.eulerAngles;
 			if (go.layer != 0) s += " layer " + go.layer;
 			if (Text(go) != null) s += " \"" + Text(go) + "\"";
 			Renderer r = go.GetComponent<Renderer>();
+			Color? colour = go.GetComponent<TextMesh>()?.color ?? go.GetComponent<Text>()?.color ?? (r is SpriteRenderer ? ((SpriteRenderer)r).color : r?.sharedMaterial?.color);
+			if (colour.HasValue && !colour.Equals(Color.white)) s += " colour " + colour;
 			if (r is SpriteRenderer && ((SpriteRenderer)r).sprite != null) s += " [" + ((SpriteRenderer)r).sprite.name + "]";
 			else if (r != null && r.sharedMaterial != null && r.sharedMaterial.mainTexture != null && !string.IsNullOrEmpty(r.sharedMaterial.mainTexture.name)) s += " [" + r.sharedMaterial.mainTexture.name + "]";
 			Behaviour light = go.GetComponent<Light>() ?? (Behaviour)go.GetComponent<Projector>();

@@ -53,7 +53,7 @@ public class CinemaTests
 	}
 
 	static string[] Names(string show) =>
-		show.Split('\n').Where(l => l.StartsWith("  Text (")).Select(l => l.Substring(l.IndexOf('"'))).ToArray();
+		show.Split('\n').Where(l => l.StartsWith("  Text (")).Select(l => l.Split('"')[1]).ToArray();
 
 	[Fact]
 	public void LocalListShowsNinePlayableVideosWithShortNamesAndThumbnails()
@@ -64,7 +64,7 @@ public class CinemaTests
 			Assert.Contains("Blocked!" + Path.Combine(w.Storage, blocked), o);
 		string[] names = Names(o);
 		Assert.Equal(9, names.Length);
-		Assert.All(names, n => Assert.Matches("^\"(Holid...|abc|v0[1-9])\"$", n));
+		Assert.All(names, n => Assert.Matches(@"^(Holid\.\.\.|abc|v0[1-9])$", n));
 		Assert.Equal(9, o.Split('\n').Count(l => l.StartsWith("  Image (") && l.Contains("Thumbnails/") && l.EndsWith(".png]")));
 	}
 
