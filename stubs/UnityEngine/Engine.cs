@@ -11,7 +11,6 @@ namespace UnityEngine
 	public static class Engine
 	{
 		internal static List<GameObject> objects = new List<GameObject>();
-		internal static List<Object> destroyLater = new List<Object>();
 		static int suspended;
 		static int pendingLevel = -1, loadAsked;
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -243,8 +242,6 @@ namespace UnityEngine
 			GUILayout.labels.Clear();
 			Send("OnGUI");
 			Resume(true);
-			foreach (Object o in destroyLater.ToArray()) DestroyImmediate(o);
-			destroyLater.Clear();
 			Input.Clear();
 			if (pendingLevel >= 0 && Time.frameCount > loadAsked)
 			{
@@ -256,8 +253,6 @@ namespace UnityEngine
 				if (LevelLoader != null) LevelLoader(level);
 			}
 		}
-
-		static void DestroyImmediate(Object o) { if (o) DestroyNow(o); }
 
 		/// <summary>Runs frames in real time, about 60 a second, for the given seconds (at least one frame) or until Quit.</summary>
 		public static void Run(float seconds)
@@ -287,10 +282,10 @@ namespace UnityEngine
 		internal static void LoadLevel(int level) { pendingLevel = level; loadAsked = Time.frameCount; }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { Android = 11, LinuxPlayer = 13 }
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 	public enum ThreadPriority { Low, BelowNormal, Normal, High }
-	public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, F1 = 282, F2, F3, F4, F5, Menu = 319, Mouse0 = 323, Joystick1Button0 = 350, Joystick1Button1, Joystick1Button2, Joystick1Button3 }
+	public enum KeyCode { None = 0, Escape = 27, F2 = 283, F3, F4, Menu = 319, Joystick1Button0 = 350, Joystick1Button1, Joystick1Button2, Joystick1Button3 }
 
 	public static class Application
 	{

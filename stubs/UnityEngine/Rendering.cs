@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum TextureFormat { ARGB32 = 5, RGB24 = 3, RGBA32 = 4, RGB565 = 7 }
+	public enum TextureFormat { RGB565 = 7 }
 
 	public class Camera : Behaviour
 	{
@@ -123,9 +123,7 @@ namespace UnityEngine
 			values = new Dictionary<string, object>(source.values); name = source.name;
 		}
 		public void SetFloat(string name, float value) { values[name] = value; }
-		public float GetFloat(string name) { object v; return values.TryGetValue(name, out v) ? (float)v : 0; }
 		public void SetTexture(string name, Texture value) { if (name == "_MainTex") mainTexture = value; else values[name] = value; }
-		public Texture GetTexture(string name) { object v; return name == "_MainTex" ? mainTexture : values.TryGetValue(name, out v) ? v as Texture : null; }
 		public bool SetPass(int pass) { return true; }
 	}
 
