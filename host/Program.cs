@@ -122,7 +122,8 @@ public static class Program
 			if (go.transform.lossyScale != Vector3.one) s += " scale " + go.transform.lossyScale;
 			if (go.transform.eulerAngles != Vector3.zero) s += " turned " + go.transform.eulerAngles;
 			if (go.layer != 0) s += " layer " + go.layer;
-			if (Text(go) != null) s += " \"" + Text(go) + "\"";
+			string text = Text(go);
+			if (text != null) s += " \"" + text + "\"";
 			Renderer r = go.GetComponent<Renderer>();
 			Color? colour = go.GetComponent<TextMesh>()?.color ?? go.GetComponent<Text>()?.color ?? (r is SpriteRenderer ? ((SpriteRenderer)r).color : r?.sharedMaterial?.color);
 			if (colour.HasValue && !colour.Equals(Color.white)) s += " colour " + colour;
@@ -131,7 +132,8 @@ public static class Program
 			Behaviour light = go.GetComponent<Light>() ?? (Behaviour)go.GetComponent<Projector>();
 			if (light != null) s += light.enabled ? " light on" : " light off";
 			MeshFilter mf = go.GetComponent<MeshFilter>();
-			if (mf != null) s += " uv " + mf.mesh.uv.Min(v => v.x) + "-" + mf.mesh.uv.Max(v => v.x) + " " + mf.mesh.uv.Min(v => v.y) + "-" + mf.mesh.uv.Max(v => v.y);
+			Vector2[] uv = mf != null ? mf.mesh.uv : null;
+			if (uv != null) s += " uv " + uv.Min(v => v.x) + "-" + uv.Max(v => v.x) + " " + uv.Min(v => v.y) + "-" + uv.Max(v => v.y);
 			Camera c = go.GetComponent<Camera>();
 			if (c != null && c.enabled) s += " camera fov " + c.fieldOfView + " mask " + c.cullingMask + (c.targetTexture != null ? " into " + c.targetTexture.width + "x" + c.targetTexture.height : "");
 			VFEye eye = go.GetComponent<VFEye>();

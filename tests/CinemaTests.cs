@@ -16,7 +16,7 @@ public class CinemaTests
 	{
 		using var w = new World();
 		string o = w.Host("3", "wait 1.5", "look Local", "show", "look OnlineText", "show");
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = Shown.Each(o);
 		Assert.Contains("gaze: Local", shows[0]);
 		Assert.Matches(@"  CrossHair \(0\.4, 1\.6, 1\.\d\) scale \(0\.\d, .*\[crosshair marked\]", shows[0]);
 		Assert.Contains("gaze: none", shows[1]);
@@ -28,7 +28,7 @@ public class CinemaTests
 	{
 		using var w = new World();
 		string o = w.Host("3", "wait 1.5", "show", "key F2", "show", "key F2", "look Local", "tap", "wait 2", "show");
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = Shown.Each(o);
 		Assert.Contains("  Online (-0.4, 1.6, 2.0) [Online]", shows[0]);
 		Assert.Contains("  LocalText (0.4, 1.4, 2.0) \"本地视频\"", shows[0]);
 		Assert.Contains("  Room (", shows[0]);
@@ -74,7 +74,7 @@ public class CinemaTests
 		using var w = Videos();
 		string o = w.Host("3", "wait 1.5", "look Local", "tap", "wait 7", "show", "look More", "tap", "wait 2.5", "show",
 			"look More", "tap", "wait 3.5", "show", "look Exit", "tap", "wait 2.5", "show");
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = Shown.Each(o);
 		Assert.Equal(2, Names(shows[1]).Length);
 		Assert.Equal(11, Names(shows[0]).Union(Names(shows[1])).Count());
 		Assert.Equal(Names(shows[0]).OrderBy(n => n), Names(shows[2]).OrderBy(n => n));
@@ -88,7 +88,7 @@ public class CinemaTests
 		using var w = new World();
 		w.Video("Holiday.mp4");
 		string o = w.Host("3", "wait 1.5", "look Local", "tap", "wait 3", "look Holid...", "tap", "wait 1.5", "show", "look InfoBack", "tap", "wait 2", "show");
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = Shown.Each(o);
 		Assert.Contains("  LR3D (0.0, 1.6, 1.5) \"左右3D\"", shows[0]);
 		Assert.DoesNotContain("  LocalList (", shows[0]);
 		Assert.DoesNotContain("  PlayInfo (", shows[1]);

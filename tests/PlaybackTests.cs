@@ -20,7 +20,7 @@ public class PlaybackTests
 	{
 		using var w = Holiday();
 		string o = Play(w, "2D", "show", "wait 2", "show", "tap", "wait 2.5", "show", "background", "wait 1.5", "show", "foreground", "wait 1.5", "show");
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = Shown.Each(o);
 		Assert.Contains("Resize():1280:720", o);
 		Assert.Contains("Hello <color=#ff0000>red</color>", o);
 		Assert.Contains("  Cover (", shows[0]);
@@ -41,7 +41,7 @@ public class PlaybackTests
 		using var w = Holiday();
 		string o = Play(w, "LR3D", "show", "tap", "wait 2.5", "look LRSwitch", "tap", "wait 0.1", "show", "look Reject", "tap",
 			"wait 3", "look Holid...", "tap", "wait 1.5", "look UD3D", "tap", "wait 2.5", "show");
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = Shown.Each(o);
 		Assert.Contains("  LeftScreen (0.0, 1.5, 8.0) scale (6.0, 3.4, 1.0) layer 20 uv 0-0.5 0-1", shows[0]);
 		Assert.Contains("  RightScreen (0.0, 1.5, 8.0) scale (6.0, 3.4, 1.0) layer 21 uv 0.5-1 0-1", shows[0]);
 		Assert.Contains("layer 21", Shown.Of(shows[1], "LeftScreen"));
@@ -84,7 +84,7 @@ public class PlaybackTests
 		string o = Play(w, "2D", "tap", "wait 2.5", "show", "look Play", "tap", "wait 0.3", "show", "tap", "wait 0.3", "show",
 			"look BarPiece3", "wait 0.2", "show", "tap", "wait 0.5", "show", "key F4", "wait 2.5", "show", "key F3", "wait 2.5", "show",
 			"look Return", "tap", "wait 2.5", "show", "tap", "wait 2.5", "key Escape", "wait 2.5", "show");
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = Shown.Each(o);
 		Assert.Contains("[pause]", Shown.Of(shows[0], "Play"));
 		Assert.Matches("^00:00:0[1-6]$", Time(shows[0], "CurrentTime"));
 		Assert.Contains("[play]", Shown.Of(shows[1], "Play"));
@@ -103,7 +103,7 @@ public class PlaybackTests
 	{
 		using var w = Holiday();
 		string o = Play(w, "2D", "tap", "wait 2.5", "look Forward", "tap", "wait 4.5", "show", "look Backward", "tap", "wait 4.5", "show");
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = Shown.Each(o);
 		Assert.Matches("^00:00:1[4-9]$", Time(shows[0], "CurrentTime"));
 		Assert.Contains("[play]", Shown.Of(shows[0], "Play"));
 		Assert.Matches("^00:00:0[0-5]$", Time(shows[1], "CurrentTime"));

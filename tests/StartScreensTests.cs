@@ -52,7 +52,7 @@ public class StartScreensTests
 		using var w = new World();
 		w.Save("DepthVR", "Quality");
 		string o = w.Host("oem", "wait 1", "show", "wait 3", "show", "wait 2.5", "show", "wait 6");
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = Shown.Each(o);
 		Assert.Contains("  Logo (0.0, 0.0, 2.0) [OEM logo]", shows[0]);
 		Assert.Contains("  Logo (0.0, 0.0, 2.0) [app logo]", shows[1]);
 		Assert.Contains("camera fov 90 mask -6291457 into 960x1080 lens DepthVR", shows[1]);

@@ -93,6 +93,9 @@ public sealed class Server : IDisposable
 
 public static class Shown
 {
+	// What each `show` printed, in order.
+	public static string[] Each(string output) => output.Split("> show").Skip(1).ToArray();
+
 	// The last line that `show` printed for the object of this name.
 	public static string Of(string output, string name) =>
 		output.Split('\n').LastOrDefault(l => l.StartsWith("  " + name + " (")) ?? "";
