@@ -103,7 +103,7 @@ public class Tordevik : MonoBehaviour {
 		if (state == States.Any) {
 						main_menu.OnEnter(null);
 						}
-		if (state == States.Local)
+		if (state == States.Local || state == States.OnLine)
 						local.OnQuit (new VFCinemaUIBase.UICallbackFn (() => {
 								main_menu.OnEnter (null);
 						}));

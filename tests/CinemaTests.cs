@@ -38,7 +38,10 @@ public class CinemaTests
 		Assert.DoesNotContain("  Online (", shows[2]);
 		Assert.True(Directory.Exists("/sdcard/DemoStudio/DemoCinema/Thumbnails"));
 
-		Assert.Contains("  LocalList (", w.Host("3", "wait 1.5", "look Online", "tap", "wait 2", "show"));
+		shows = Shown.Each(w.Host("3", "wait 1.5", "look Online", "tap", "wait 2", "show", "look Exit", "tap", "wait 2.5", "show"));
+		Assert.Contains("  LocalList (", shows[0]);
+		Assert.Contains("  Online (", shows[1]);
+		Assert.DoesNotContain("  LocalList (", shows[1]);
 		Assert.Contains("application quit", w.Host("3", "wait 1.5", "look Quit", "tap", "wait 0.1"));
 	}
 

@@ -82,7 +82,7 @@ public class EngineRulesTests : IDisposable
 		{
 			VFGyro gyro = VFGyro.Find();
 			Assert.NotNull(gyro.GetComponent<MouseLook>());
-			Input.SetAxis("Mouse X", 2);
+			Input.mousePosition += new Vector3(20, 0, 0);
 			Engine.Run(0);
 			Assert.Equal(30, gyro.transform.eulerAngles.y, 1);
 		}

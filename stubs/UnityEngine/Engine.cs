@@ -227,6 +227,7 @@ namespace UnityEngine
 			Time.deltaTime = dt;
 			Time.time += dt;
 			Time.frameCount++;
+			Input.BeginFrame();
 			RunStarts();
 			Send("FixedUpdate");
 			Send("Update");
@@ -301,18 +302,19 @@ namespace UnityEngine
 	{
 		static HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static bool mouseDown;
-		static Dictionary<string, float> axes = new Dictionary<string, float>();
-		public static Vector3 mousePosition;
+		public static Vector3 mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f);
+		static Vector3 lastMouse = mousePosition, mouseDelta;
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0; }
+		// As in Unity, the mouse axes are the pointer's movement since the last frame times the axis sensitivity (0.1).
+		public static float GetAxis(string axisName) { return axisName == "Mouse X" ? mouseDelta.x * 0.1f : axisName == "Mouse Y" ? mouseDelta.y * 0.1f : 0; }
+		internal static void BeginFrame() { mouseDelta = mousePosition - lastMouse; lastMouse = mousePosition; }
 
 		// The host's input, for the next frame only.
 		public static void PressKey(KeyCode key) { down.Add(key); }
 		public static void PressMouse(Vector3 position) { mouseDown = true; mousePosition = position; }
-		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
-		internal static void Clear() { down.Clear(); mouseDown = false; axes.Clear(); }
+		internal static void Clear() { down.Clear(); mouseDown = false; }
 	}
 
 	public static class Time
