@@ -7,12 +7,14 @@ public class Account
 	public delegate void OnLoginFinished(string result);
 	public delegate void OnRegisterFinished(string result);
 	public delegate void OnHeartBeat(string result);
-	public string url = "http://www.cinema-portal.example/usraccount.php?a=";
+	public string url = "https://www.cinema-portal.example/usraccount.php?a=";
 	
 
 	public IEnumerator doLogin(string account, string psw, OnLoginFinished callback)
 	{
-		WWW www = new WWW(url + "li&a=" + WWW.EscapeURL(account) + "&p=" + WWW.EscapeURL(psw));
+		WWWForm form = new WWWForm();
+		form.AddField("p", psw);
+		WWW www = new WWW(url + "li&a=" + WWW.EscapeURL(account), form);
 		
 		yield return www;
 		
@@ -32,7 +34,9 @@ public class Account
 
 	public IEnumerator doRegister(string account, string psw, OnRegisterFinished callback)
 	{
-		WWW www = new WWW(url + "r&a=" + WWW.EscapeURL(account) + "&p=" + WWW.EscapeURL(psw));
+		WWWForm form = new WWWForm();
+		form.AddField("p", psw);
+		WWW www = new WWW(url + "r&a=" + WWW.EscapeURL(account), form);
 		
 		yield return www;
 		

@@ -51,7 +51,7 @@ public class CheckNewVersion : MonoBehaviour {
 	{
 		yield return new WaitForSeconds (2);
 		label.text = "正在检测更新";
-		WWW www = new WWW("http://www.cinema-portal.example/version.info");
+		WWW www = new WWW("https://www.cinema-portal.example/version.info");
 		yield return www;
 		if(string.IsNullOrEmpty(www.error))
 		{
@@ -96,7 +96,7 @@ public class CheckNewVersion : MonoBehaviour {
 						Application.LoadLevelAsync(1);
 					}
 					if(Input.GetMouseButtonDown(0) && Application.platform==RuntimePlatform.Android){
-						RunApp.DownLoad("http://www.cinema-portal.example/WelmeBexCinema.apk");
+						RunApp.DownLoad("https://www.cinema-portal.example/WelmeBexCinema.apk");
 						Application.Quit();
 					}
 		}

@@ -42,7 +42,7 @@ public class CinemaConfig : MonoBehaviour
                 });
             yield return new WaitForSeconds(0.05f);
         }
-        while (cc!=(lst.Length-1))
+        while (cc<(lst.Length-1))
         {
             yield return null;
         }

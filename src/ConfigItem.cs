@@ -31,7 +31,7 @@ public class ConfigItem : MonoBehaviour {
 	{
 		bSelected = true;
 		Go.to (transform, 0.5f, new GoTweenConfig ().scale (1.35f).setEaseType(GoEaseType.BounceOut));
-		Go.to (text, 0.5f, new GoTweenConfig ().colorProp ("color", new Color (125f, 125f, 0f, 1f)).onComplete(
+		Go.to (text, 0.5f, new GoTweenConfig ().colorProp ("color", new Color (125f/255f, 125f/255f, 0f, 1f)).onComplete(
 			new System.Action<AbstractGoTween>(
 			(AbstractGoTween abs)=>{
 				if(c!=null)

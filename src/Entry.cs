@@ -61,9 +61,10 @@ public class Entry : MonoBehaviour {
 				(AbstractGoTween a)=>{bReady=true;})));
 	}
 
-	void Destroy ()
+	void OnDestroy ()
 	{
-		absgt.destroy ();
+		if (absgt != null)
+			absgt.destroy ();
 		}
 
 	// Update is called once per frame

@@ -51,7 +51,8 @@ public class FileScaner : MonoBehaviour {
 				}
 				catch(System.Exception e){
 					Debug.LogException(e);
-					return;
+					if (stat != states.eScaning || t != Thread.CurrentThread)
+						return;
 				}
 		   }
 		stat = states.efinished;
@@ -108,13 +109,13 @@ public class FileScaner : MonoBehaviour {
 		stat = states.eStoped;
 	}
 
-	void Destroy ()
+	void OnDestroy ()
 	{
 		stat = states.eStoped;
 	}
 	void GetFileList (DirectoryInfo diroot)
 	{
-		if( stat!=states.eScaning)
+		if( stat!=states.eScaning || t != Thread.CurrentThread)
 		{
 			throw new System.Exception("Scan Thread Stopped");
 		}
@@ -144,7 +145,7 @@ public class FileScaner : MonoBehaviour {
 					break;
 				}
 			}
-			if( stat!=states.eScaning)
+			if( stat!=states.eScaning || t != Thread.CurrentThread)
 			{
 				throw new System.Exception("Scan Thread Stopped");
 			}

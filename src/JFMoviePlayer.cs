@@ -460,7 +460,7 @@ public class JFMoviePlayer:MonoBehaviour
 	/// Teardown order: remove the helper camera, stop playback, then release the player and
 	/// surface.
 	/// </summary>
-	protected void Destroy()
+	protected void OnDestroy()
 	{
 		if (bUseMipmapping) {
 			mh.UnRecord();

@@ -264,6 +264,7 @@ public class Local : VFCinemaUIBase
 	{
 		// Scanning stops before the list is cleared so no late result lands in an emptied list.
 		FileScaner.that.Stop();
+		StopAllCoroutines();
 		
 		infoList.Clear();
 

@@ -185,16 +185,18 @@ public class LocalItem : VFCinemaUIBase
 		if(!string.IsNullOrEmpty(www.error))
 		{
 			Debug.LogError(www.error);
+			www.Dispose();
 			yield break;
 		}
 		
-		if(www.texture != null)
+		Texture2D ntx = www.texture;
+		if(ntx != null)
 		{
 			// The previous texture is swapped out before being destroyed, and the default one is
 			// kept.
 			Texture2D tx = image.renderer.material.mainTexture as Texture2D;
 			
-			image.renderer.material.mainTexture = www.texture;
+			image.renderer.material.mainTexture = ntx;
 			
 			if( tx != defaultTx)
 				DestroyImmediate(tx);

@@ -34,11 +34,16 @@ public class MediaController : MonoBehaviour
 		mconfig = config;
 		Debug.Log ("OnPlay:" + mconfig.screenType);
 		player.Play (config.url, false);
-		// Duration may still be 0 because Play starts the player asynchronously, in which case the
-		// start time is skipped.
-		if (config.start_time != 0 && config.start_time < player.Duration ())
-			player.Seek (config.start_time);
 		StartCoroutine (ApplyVedioTexture ());
+	}
+
+	/// <summary>
+	/// Play starts the player asynchronously, so the seek to the start time waits until it is prepared.
+	/// </summary>
+	void MPOnPrepared(string str)
+	{
+		if (mconfig.start_time != 0 && mconfig.start_time < player.Duration ())
+			player.Seek (mconfig.start_time);
 	}
 
 	public void OnPause()

@@ -93,6 +93,7 @@ public class MovieURL
 						tp.title=(string)status[p]["title"];
 						tp.desc=(string)status[p]["detail"];
 						LitJson.JsonData episodes=status[p]["series"];
+						tp.episode_count=episodes.Count;
 						tp.Episodes=new TVPlay_Episode[episodes.Count];
 						for(int q=0;q<episodes.Count;q++)
 						{

@@ -51,8 +51,10 @@ public class ScreenLight : MonoBehaviour
 	
 	}
 
-	void Destroy()
+	void OnDestroy()
 	{
+		if (mh == null)
+			return;
 		mipTexture.Release ();
 		mh.UnRecord ();
 	}

@@ -23,7 +23,7 @@ public class VFExternalTexture:MonoBehaviour
 		}
 	}
 
-	protected void Destroy ()
+	protected void OnDestroy ()
 	{
 		if (JFSurface != null) {
 			JFSurface.Call ("release");

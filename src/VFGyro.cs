@@ -60,7 +60,7 @@ public class PluginManager {
 			GameObject go = new GameObject("PluginManager");
 			// A bare host object is created just to run the coroutine that fires plugin events
 			// every frame.
-			MonoBehaviour sh = go.AddComponent<MonoBehaviour>();
+			MonoBehaviour sh = go.AddComponent<NewBehaviourScript>();
 			sh.StartCoroutine(LoopEventer());
 			
 			bInited = true;

@@ -69,6 +69,10 @@ public class CinemaTests
 		Assert.Equal(9, names.Length);
 		Assert.All(names, n => Assert.Matches(@"^(Holid\.\.\.|abc|v0[1-9])$", n));
 		Assert.Equal(9, o.Split('\n').Count(l => l.StartsWith("  Image (") && l.Contains("Thumbnails/") && l.EndsWith(".png]")));
+
+		using var none = new World();
+		Directory.Delete(none.Storage);
+		Assert.Contains("Scan Finished!", none.Host("3", "wait 1.5", "look Local", "tap", "wait 2"));
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 // The rules the jobs rest on, through the app's own classes in this process: the time labels' format,
-// a second fade at once, the cinema's wrong-state moves, gyro callbacks, the mouse off Android, the
-// catalogue's failures, and launching other apps and links (job 15).
+// a second fade at once, the settings after a long frame, the cinema's wrong-state moves, a start time
+// and the player's release, gyro callbacks, the mouse off Android, the catalogue's failures, and
+// launching other apps and links (job 15).
 using UnityEngine;
 using Xunit;
 
@@ -42,6 +43,31 @@ public class EngineRulesTests : IDisposable
 		Engine.Run(0.5f);
 		Assert.True(done);
 		cam.StartCoroutine(cam.FadeIn(Color.black, 0.1f, null));
+	}
+
+	[Fact]
+	public void SettingsTakeInputWhenTheItemFadesEndInOneFrame()
+	{
+		Levels.Build("1");
+		for (int i = 0; i < 60; i++) Engine.Frame(0.01f);
+		Engine.Frame(3);
+		Engine.Run(1);
+		Assert.Contains(Engine.Objects, go => go.GetComponent<ConfigItem>() is ConfigItem i && i.bSelected);
+	}
+
+	[Fact]
+	public void PlayerSeeksToTheStartTimeAndIsReleasedWithItsScreen()
+	{
+		string video = world.Video("Holiday.mp4");
+		Levels.Build("3");
+		Engine.Run(0.5f);
+		MediaController mc = Engine.Objects.Select(go => go.GetComponent<MediaController>()).Single(c => c != null);
+		mc.OnPlay(new MediaConfig { url = video, start_time = 12000 });
+		Engine.Run(1.5f);
+		Assert.InRange(mc.OnGetPosition(), 12000, 14000);
+		Assert.Equal(2, Engine.Objects.Count(go => go.name == "mipcam"));
+		UnityEngine.Object.DestroyImmediate(mc.gameObject);
+		Assert.Equal(1, Engine.Objects.Count(go => go.name == "mipcam"));
 	}
 
 	[Fact]
@@ -94,7 +120,7 @@ public class EngineRulesTests : IDisposable
 	{
 		using var s = new Server();
 		Environment.SetEnvironmentVariable("WWW_SERVER", s.Url);
-		MonoBehaviour runner = new GameObject("runner").AddComponent<MonoBehaviour>();
+		MonoBehaviour runner = new GameObject("runner").AddComponent<NewBehaviourScript>();
 		MovieURL notOk = new MovieURL();
 		runner.StartCoroutine(notOk.GetTVPlayList("soku", ""));
 		for (int i = 0; i < 200 && notOk.errorcode == ""; i++) Engine.Run(0);

@@ -23,7 +23,7 @@ public class UpdateCheckTests
 		Assert.Contains("level 1 loaded", o);
 
 		o = w.Host("0", "wait 3", "tap", "wait 1");
-		Assert.Contains("startActivity: action=android.intent.action.VIEW data=http://www.cinema-portal.example/WelmeBexCinema.apk", o);
+		Assert.Contains("startActivity: action=android.intent.action.VIEW data=https://www.cinema-portal.example/WelmeBexCinema.apk", o);
 		Assert.Contains("application quit", o);
 		Assert.DoesNotContain("level 1 loaded", o);
 	}

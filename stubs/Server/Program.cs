@@ -37,11 +37,12 @@ List<KeyValuePair<string, string>> ParseQuery(string rawUrl)
     return list;
 }
 
-string Account(List<KeyValuePair<string, string>> query)
+// The action and name come in the query; the password only in a POST's form body.
+string Account(List<KeyValuePair<string, string>> query, List<KeyValuePair<string, string>> form)
 {
     var a = query.Where(kv => kv.Key == "a").Select(kv => kv.Value).ToList();
     string action = a.ElementAtOrDefault(0), name = a.ElementAtOrDefault(1);
-    string pass = query.FirstOrDefault(kv => kv.Key == "p").Value;
+    string pass = form.FirstOrDefault(kv => kv.Key == "p").Value;
     if (string.IsNullOrEmpty(name)) return "no account name";
     lock (accounts)
     {
@@ -110,13 +111,15 @@ void Handle(HttpListenerContext ctx)
         var req = ctx.Request;
         string path = req.Url.AbsolutePath;
         var query = ParseQuery(req.RawUrl ?? "");
-        if (req.HttpMethod != "GET")
+        bool post = req.HttpMethod == "POST" && path == "/usraccount.php";
+        var form = post ? ParseQuery("?" + new StreamReader(req.InputStream).ReadToEnd()) : new();
+        if (req.HttpMethod != "GET" && !post)
             Send(ctx.Response, 404, "text/plain", "not found");
         else if (path == "/version.info")
             Send(ctx.Response, 200, "text/plain", File.ReadAllText(DataFile("version.info")));
         else if (path == "/usraccount.php")
             Send(ctx.Response, 200, "application/json",
-                JsonSerializer.Serialize(new JsonObject { ["result"] = Account(query) }, jsonOptions));
+                JsonSerializer.Serialize(new JsonObject { ["result"] = Account(query, form) }, jsonOptions));
         else if (path == "/movie_service.php")
             Send(ctx.Response, 200, "application/json", JsonSerializer.Serialize(Movies(query), jsonOptions));
         else

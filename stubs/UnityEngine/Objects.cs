@@ -55,6 +55,11 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type t)
 		{
+			if (t.IsAbstract || t == typeof(MonoBehaviour))
+			{
+				Debug.LogError("AddComponent asking for invalid type " + t.Name);
+				return null;
+			}
 			foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 			Component c = (Component)Activator.CreateInstance(t, true);

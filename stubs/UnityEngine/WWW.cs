@@ -1,6 +1,8 @@
-// Stand-in for the Unity engine: WWW. http requests go out for real; the setting WWW_SERVER
-// (e.g. http://127.0.0.1:8580) sends every one to that server with its path and query kept.
+// Stand-in for the Unity engine: WWW and WWWForm. http(s) requests go out for real, a form as a POST;
+// the setting WWW_SERVER (e.g. http://127.0.0.1:8580) sends every one to that server with its path and
+// query kept.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -18,7 +20,9 @@ namespace UnityEngine
 		public string error;
 		public ThreadPriority threadPriority = ThreadPriority.Normal;
 
-		public WWW(string url)
+		public WWW(string url) : this(url, null) { }
+
+		public WWW(string url, WWWForm form)
 		{
 			this.url = url;
 			Task.Run(async () =>
@@ -30,7 +34,7 @@ namespace UnityEngine
 					{
 						string server = Environment.GetEnvironmentVariable("WWW_SERVER");
 						string to = string.IsNullOrEmpty(server) ? url : server.TrimEnd('/') + new Uri(url).PathAndQuery;
-						HttpResponseMessage r = await client.GetAsync(to);
+						HttpResponseMessage r = form == null ? await client.GetAsync(to) : await client.PostAsync(to, new FormUrlEncodedContent(form.fields));
 						bytes = await r.Content.ReadAsByteArrayAsync();
 						if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
 					}
@@ -59,5 +63,11 @@ namespace UnityEngine
 		public void Dispose() { bytes = null; }
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
+	}
+
+	public class WWWForm
+	{
+		internal List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
 	}
 }
