@@ -116,12 +116,12 @@ public class JFMoviePlayer:MonoBehaviour
 
 			//inner texture with mipmap
 			VedioMaterial = new Material (Shader.Find ("Unlit/Texture")) {
-				mainTexture = (Texture)texture
+				mainTexture = texture
 			};
 		} else {
 			texture=vedioTexture;
 			VedioMaterial = new Material (Shader.Find ("VFShaders/Movie_Texture_Ext")) {
-				mainTexture = (Texture)texture
+				mainTexture = texture
 			};
 		}
 	}

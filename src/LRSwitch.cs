@@ -23,6 +23,6 @@ public class LRSwitch : VFCinemaUIBase {
 	
 	void Update ()
 	{
-		renderer.material.mainTexture=(MediaController.instance.GetEyeStates()==0)?LRTX:RLTX;
+		renderer.material.mainTexture=(MediaController.instance.GetEyeStates()==eye_states.L_R)?LRTX:RLTX;
 	}
 }

@@ -33,7 +33,7 @@ public class MipmapHelper
 		follow_obj.layer = mip_only_layer;
 		// The quad is 1 wide and 1/aspect tall, and the ortho size of half that height frames it
 		// exactly; for 960x540, aspect 1.78, height 0.5625, size 0.28125.
-		float aspect = (float)dest.width / (float)dest.height;
+		float aspect = (float)dest.width / dest.height;
 		follow_obj.transform.localScale = new Vector3 (1.0f, 1.0f / aspect, 1.0f);
 		follow_obj.renderer.material = source;
 
@@ -42,7 +42,7 @@ public class MipmapHelper
 		mipcam.orthographic = true;
 		mipcam.aspect = aspect;
 		mipcam.orthographicSize =  1.0f/aspect *0.5f;
-		mipcam.targetTexture = dest as RenderTexture;
+		mipcam.targetTexture = dest;
 		mipcam.cullingMask = LayerHelper.OnlyIncluding (new int[]{ mip_only_layer });
 		// Placed 1 unit behind the quad, which sits at the origin facing the camera.
 		go.transform.position = new Vector3 (0, 0, -1);
@@ -65,7 +65,7 @@ public class MipmapHelper
 
 		follow_obj = GameObject.CreatePrimitive (PrimitiveType.Quad);
 		follow_obj.layer = mip_only_layer;
-		float aspect = (float)dest.width / (float)dest.height;
+		float aspect = (float)dest.width / dest.height;
 		follow_obj.transform.localScale = new Vector3 (1.0f, 1.0f / aspect, 1.0f);
 		follow_obj.renderer.material = new Material (shader) {
 			mainTexture = source
@@ -76,7 +76,7 @@ public class MipmapHelper
 		mipcam.orthographic = true;
 		mipcam.aspect = aspect;
 		mipcam.orthographicSize =  1.0f/aspect *0.5f;
-		mipcam.targetTexture = dest as RenderTexture;
+		mipcam.targetTexture = dest;
 		mipcam.cullingMask = LayerHelper.OnlyIncluding (new int[]{ mip_only_layer });
 		go.transform.position = new Vector3 (0, 0, -1);
 		isRecording = true;
@@ -88,7 +88,7 @@ public class MipmapHelper
 	public void UpdateTarget(RenderTexture dest)
 	{
 		mipcam.targetTexture = dest;
-		float aspect = (float)dest.width / (float)dest.height;
+		float aspect = (float)dest.width / dest.height;
 		Debug.Log ("UpdateTarget :" + dest.width + " x " + dest.height);
 		follow_obj.transform.localScale = new Vector3 (1.0f, 1.0f / aspect, 1.0f);
 		mipcam.aspect = aspect;

@@ -178,7 +178,7 @@ public class Tordevik : MonoBehaviour {
 			
 			cm.HideMenu(mc.cp.gameObject,()=>{
 				MediaConfig cfg = new MediaConfig();
-				cfg.screenType = (VFScreen.ScreenType)(int)MasterDB.get.data["type"];
+				cfg.screenType = (VFScreen.ScreenType)MasterDB.get.data["type"];
 				cfg.url = (string)MasterDB.get.data["url"];
 				mc.OnPlay(cfg);
 

@@ -99,7 +99,7 @@ public class VFCamera : MonoBehaviour
 		// the composite.
 		c.depth = 0;
 		// Each eye covers half the screen width, so its aspect is width/(2*height).
-		c.aspect = (float)Screen.width*1.0f/(2*Screen.height);
+		c.aspect = (float)Screen.width/(2*Screen.height);
 		c.nearClipPlane = clippingPannel.x;
 		c.farClipPlane = clippingPannel.y;
 		c.backgroundColor = BackgroundColor;
@@ -186,7 +186,6 @@ public class VFCamera : MonoBehaviour
 		
 		Color c = fadeColor;
 		fadeMaterial.color = c;
-        c = fadeColor;
 		
 		isFading = true;
 		while(elapsedTime < fadeTime)
@@ -218,7 +217,6 @@ public class VFCamera : MonoBehaviour
 		float elapsedTime = 0.0f;
 		Color c = fadeColor;
 		fadeMaterial.color = c;
-		c = fadeColor;
 
 		isFading = true;
 		while(elapsedTime < fadeTime)

@@ -11,14 +11,13 @@ public class VFTime
 	public static string FormatTime(int ms)
 	{
         // Truncates toward zero; 3,725,000 ms gives 01:02:05. Hours are not wrapped.
-        float f = (float)(ms);
-        float fs = f/1000;
+        float fs = ms/1000f;
         int seconds = (int)fs % 60; 
 
-        float fm = (float)((int)fs / 60);
+        float fm = (int)fs / 60;
         int minute = (int)fm % 60;
 
-        float fh = (float)((int)fm / 60);
+        float fh = (int)fm / 60;
         int hour = (int)fh;
 
         return hour.ToString("D2") + ":" + minute.ToString("D2") + ":" + seconds.ToString("D2");
