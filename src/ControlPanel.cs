@@ -8,12 +8,12 @@ public class ControlPanel : MonoBehaviour {
 		
 				RaycastHit hit;
 				if (Physics.Raycast (ray, out hit)) {
-			VFCinemaUIBase Go = hit.collider.gameObject.GetComponent<VFCinemaUIBase> ();
-						if (Go != null) {
+			VFCinemaUIBase ui = hit.collider.gameObject.GetComponent<VFCinemaUIBase> ();
+						if (ui != null) {
 								if (Input.GetKeyDown (KeyCode.Joystick1Button0) || Input.GetMouseButtonDown (0)) {
-										Go.HitTest (hit);
+										ui.HitTest (hit);
 								} else {
-										Go.OnCrossHairOver (hit);
+										ui.OnCrossHairOver (hit);
 								}
 						}
 				}

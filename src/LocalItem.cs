@@ -289,10 +289,10 @@ public class LocalItem : VFCinemaUIBase
 		/// <summary>
 		/// Raises the thumbnail update event.
 		/// </summary>
-		/// <param name="one">One.</param>
-		public void OnThumbnailUpdate(string one)
+		/// <param name="path">Path.</param>
+		public void OnThumbnailUpdate(string path)
 		{
-			if(cb != null) cb(one);
+			if(cb != null) cb(path);
 		}
 	}
 	

@@ -35,12 +35,12 @@ public class OnlineVideo
 {
 	public string title;
 	public string url;
-	public string thumb_rul;
+	public string thumb_url;
 
 	public void Print()
 	{
 		Debug.Log ("title:" + title);
-		Debug.Log ("thumb_url:" + thumb_rul);
+		Debug.Log ("thumb_url:" + thumb_url);
 		Debug.Log("url"+url);
 	}
 }
@@ -155,7 +155,7 @@ public class MovieURL
 					{
 						rel[k]=new OnlineVideo();
 						OnlineVideo ov=rel[k] as OnlineVideo;
-						ov.thumb_rul=(string)videos[k]["thumb"];
+						ov.thumb_url=(string)videos[k]["thumb"];
 						ov.title=(string)videos[k]["title"];
 						ov.url=(string)videos[k]["url"];
 					}

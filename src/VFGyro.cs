@@ -11,16 +11,16 @@ public class PluginManager {
 	/// Delegates passed to native code must stay referenced, or the collector may free them while
 	/// still called.
 	/// </summary>
-	public delegate void thread_thread_callback();
+	public delegate void render_thread_callback();
 	
 	[DllImport("Plugin_20")]
 	public static extern void Plugin20RegisterPlugin();
 	
 	[DllImport("Plugin_20")]
-	protected static extern void SetRenderThreadCallback( thread_thread_callback callback);
+	protected static extern void SetRenderThreadCallback( render_thread_callback callback);
 	
-	protected static List<thread_thread_callback> callback_lst = new List<thread_thread_callback>();
-	protected static thread_thread_callback render_callback = RenderCallback;
+	protected static List<render_thread_callback> callback_lst = new List<render_thread_callback>();
+	protected static render_thread_callback render_callback = RenderCallback;
 	
 	[DllImport("Plugin_20")]
 	public static extern int get_tid();
@@ -47,7 +47,7 @@ public class PluginManager {
 	protected static int	script_tid = 0;
 	protected static int	render_tid = 0;
 
-	public static void	RunOnRenderThread( thread_thread_callback call )
+	public static void	RunOnRenderThread( render_thread_callback call )
 	{
 		if( !bInited)
 		{
